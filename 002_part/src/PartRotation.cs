@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public enum PartRotation
+{
+	NONE,
+	LEFT,
+	RIGHT,
+	RANDOM_ROTATION
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+using System;
+using Boo.Lang.Runtime;
+
+[System.Serializable]
+public class ScreenHeightAdjustment : MonoBehaviour
+{
+	// 1 is iPhone4, 2 is iPhone5 and above, 3 is iPad
+	[System.NonSerialized]
+	public static int deviceSize;
+	
+	public virtual void  Start ()
+	{
+		deviceSize = 1;
+		// Height over dpi is the screen height in inches; 5 inches or more counts as the taller
+		// class, and an iPad model name overrides both.
+		float screenRatio = ((float) UnityEngine.Screen.height) / ((float) UnityEngine.Screen.dpi);
+		
+		if (screenRatio >= 5f)
+		{
+			deviceSize = 2;
+		}
+
+		if (SystemInfo.deviceModel.Contains("iPad"))
+		{
+			deviceSize = 3;
+		}
+	}
+
+	public virtual void  Update ()
+	{
+		
+	}
+}

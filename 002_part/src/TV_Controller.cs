@@ -1,0 +1,12 @@
+using System;
+
+[Serializable]
+public enum TV_Controller
+{
+	KEYBOARD,
+	MOUSE,
+	TOUCH,
+	TILT,
+	JOYSTIC_I,
+	JOYSTIC_II
+}
