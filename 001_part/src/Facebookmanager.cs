@@ -56,15 +56,16 @@ public class Facebookmanager : MonoBehaviour {
 	void OnShare(Facebook.Unity.IShareResult result){
 		if (result.Cancelled || !string.IsNullOrEmpty(result.Error)) {
 			Debug.Log("ShareLinkError: " + result.Error);
-		} else if (!string.IsNullOrEmpty(result.PostId)) {
-			// Print post identifier of the shared content
-			Debug.Log(result.PostId);
 		} else {
-			// Share succeeded without postID
-			Debug.Log("Share success");
+			if (!string.IsNullOrEmpty(result.PostId)) {
+				// Print post identifier of the shared content
+				Debug.Log(result.PostId);
+			} else {
+				// Share succeeded without postID
+				Debug.Log("Share success");
+			}
 
-			// Reached only when the share neither failed nor returned a post id; a share returning
-			// one grants no reward.
+			// Every successful share grants the reward, with or without a post id.
 			PlayerPrefs.SetInt ("unlockmine",2);
 			PlayerPrefs.SetInt ("minelevel", 2);
 		}

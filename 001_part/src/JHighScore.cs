@@ -12,6 +12,7 @@ public class JHighScore : MonoBehaviour {
 
 	static bool IsInitialized = false;
 	void Awake(){
+		SA.Common.Pattern.Singleton<GooglePlayConnection>.Instance.ActionPlayerConnected += OnPlayerConnected;
 		Invoke("MY",1.2F);
 	}
 	void MY(){
@@ -34,6 +35,10 @@ public class JHighScore : MonoBehaviour {
 		LEADERBOARD_ID = leadernameorid;
 		GooglePlayManager.instance.SubmitScoreById (LEADERBOARD_ID, (long)score);
 	}
+	
+	void PostMine(int score) { PostScore("LEADERBOARD_ID_MINE", "Mine", score); }
+	void PostSurvival(int score) { PostScore("LEADERBOARD_ID_SURVIVAL", "Survival", score); }
+	void PostProHigh(int score) { PostScore("LEADERBOARD_ID_PRO", "Pro", score); }
 	
 	public void ShowAchievements() {
 		SA.Common.Pattern.Singleton<GooglePlayManager>.Instance.ShowAchievementsUI();

@@ -62,7 +62,10 @@ public class UnlockManager : MonoBehaviour
 	}
     private void SetGameOverPoints(int totalCoins)
     {
-        
+        currentCoins += totalCoins;
+        ES2.Save(currentCoins, "currentCoins");
+        currentPointsGameOverMenu.GetComponent<SpriteText>().Text = totalCoins.ToString();
+        totalPointsTextGameOverMenu.GetComponent<SpriteText>().Text = "My Points: " + currentCoins.ToString();
     }
     public void AddMorePoints()
     {

@@ -35,7 +35,7 @@ public class jAddsReader : MonoBehaviour {
     }
     void Awake()
     {
-        
+        SetShowAdds(true);
     }
 
     void initAdds() { 
@@ -128,7 +128,7 @@ public class jAddsReader : MonoBehaviour {
                     }
                     frames = 0;
                 }
-            
+                MovieTextureObject.GetComponent<Renderer>().material.mainTexture = images[currentFrame];
             }
         }
 

@@ -632,14 +632,13 @@ public class SpawnManager : MonoBehaviour
 		sameCounter -= 1;
 		GameObject result = null;
 		
-		if (sameCounter <=0)
+		// The very first call, with no tunnel picked yet, picks one too.
+		if (sameCounter <=0 || prevTunnel == null)
 		{
 			sameCounter = 3;
 		}
 		else
 		{
-			// On the very first call prevTunnel may be unset, because sameCounter starts at 3 and
-			// reaches 0 only on the third call.
 			return prevTunnel;
 		}
 		
@@ -722,7 +721,7 @@ public class SpawnManager : MonoBehaviour
 		UnlockShip.SetActive(false);
 		MusicMenuPanel.SetActive(false);
 		HelpPanel.SetActive(false);
-		GameObject.Find("AddsManger").SendMessage("HideB");
+		GameObject.Find("AddsManger").SendMessage("HideBanner");
 	}
 	
 	public virtual void  Music_Click ()
