@@ -271,14 +271,14 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		internal static Dictionary<string, int> values;
-		static string File { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
 		static Dictionary<string, int> Values
 		{
 			get
 			{
 				if (values == null)
-					values = System.IO.File.Exists(File) ? System.IO.File.ReadAllLines(File).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
+					values = File.Exists(FilePath) ? File.ReadAllLines(FilePath).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1])) : new Dictionary<string, int>();
 				return values;
 			}
 		}
@@ -288,7 +288,7 @@ namespace UnityEngine
 		public static void SetInt(string key, int value)
 		{
 			Values[key] = value;
-			System.IO.File.WriteAllLines(File, values.Select(p => p.Key + "=" + p.Value));
+			File.WriteAllLines(FilePath, values.Select(p => p.Key + "=" + p.Value));
 		}
 	}
 

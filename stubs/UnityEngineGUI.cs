@@ -28,10 +28,15 @@ namespace UnityEngine
 
 		public static bool Button(Rect position, string text) { return Pressed(position, text); }
 
-		// Records the control; true when the waiting click falls inside it, which uses the click up.
-		internal static bool Pressed(Rect local, string text)
+		internal static void Place(Rect local, string text)
 		{
 			drawn.Add(new KeyValuePair<string, Rect>(text, new Rect(local.x + origin.x, local.y + origin.y, local.width, local.height)));
+		}
+
+		// True when the waiting click falls inside the control, which uses the click up.
+		internal static bool Pressed(Rect local, string text)
+		{
+			Place(local, text);
 			if (click == null) return false;
 			Vector2 p = new Vector2(click.Value.x - origin.x, click.Value.y - origin.y);
 			if (!local.Contains(p)) return false;
@@ -55,7 +60,7 @@ namespace UnityEngine
 
 		public static Vector2 BeginScrollView(Vector2 scrollPosition) { return scrollPosition; }
 		public static void EndScrollView() { }
-		public static void Label(string text) { GUI.Pressed(Next(width - 12, 20), text); }
+		public static void Label(string text) { GUI.Place(Next(width - 12, 20), text); }
 
 		public static float HorizontalSlider(float value, float leftValue, float rightValue)
 		{
