@@ -533,7 +533,7 @@ namespace UnityEngine
 			string file = Path.Combine(serverFolder, uri.Host, uri.AbsolutePath.TrimStart('/'));
 			if (!File.Exists(file)) { error = "404 Not Found"; return; }
 			bytes = File.ReadAllBytes(file);
-			text = File.ReadAllText(file);
+			text = System.Text.Encoding.UTF8.GetString(bytes);
 		}
 
 		// The size comes from the PNG header; the frame is blank.
