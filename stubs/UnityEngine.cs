@@ -104,6 +104,9 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
+
+		// A copy made by Instantiate starts afresh here.
+		internal virtual void Copied() { }
 	}
 
 	public class Behaviour : Component
@@ -114,6 +117,8 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
+
+		internal override void Copied() { awoken = started = false; }
 
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending { target = this, method = methodName, time = Time.time + time }); }
 
@@ -437,6 +442,9 @@ namespace UnityEngine
 	{
 		Material current;
 		bool own;
+
+		// A copy shares the material until it asks for its own.
+		internal override void Copied() { own = false; }
 		public Material sharedMaterial { get { return current; } set { current = value; own = false; } }
 		public Material material
 		{
@@ -731,8 +739,7 @@ namespace UnityEngine
 			{
 				Component k = (Component)c.Copy();
 				k.gameObject = g;
-				MonoBehaviour b = k as MonoBehaviour;
-				if (b != null) b.awoken = b.started = false;
+				k.Copied();
 				g.components.Add(k);
 				map[c] = k;
 			}
