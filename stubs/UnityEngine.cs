@@ -315,7 +315,6 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 1280, height = 720;
-		public static float dpi = 160;
 	}
 
 	public static class SystemInfo

@@ -98,41 +98,41 @@ public class GameTests
 	[Fact]
 	public void TouchSteersTowardTheTouchAndReleaseDriftsBack()
 	{
-		using (Launch g = new Launch())
+		Screen.width = 1080;
+		try
 		{
-			g.Fly();
-			Assert.Equal(85, g.Player.joyStickTransform.position.x);
-			g.Do("touch 1100 210", "wait 1");
-			Assert.Equal(6, g.Player.transform.position.x);
-			Assert.True(g.Player.transform.eulerAngles.z > 0);
-			g.Do("touch 1100 600", "wait 0.5");
-			Assert.Equal(6, g.Player.transform.position.x);
-			g.Do("release", "wait 1");
-			Assert.InRange(g.Player.transform.position.x, -0.6f, 0.6f);
-			g.Do("touch 180 210", "wait 1");
-			Assert.InRange(g.Player.transform.position.x, -0.6f, 0.6f);
+			using (Launch g = new Launch())
+			{
+				g.Fly();
+				Assert.Equal(85, g.Player.joyStickTransform.position.x);
+				g.Do("touch 1100 210", "wait 1");
+				Assert.Equal(6, g.Player.transform.position.x);
+				Assert.True(g.Player.transform.eulerAngles.z > 0);
+				g.Do("touch 1100 600", "wait 0.5");
+				Assert.Equal(6, g.Player.transform.position.x);
+				g.Do("release", "wait 1");
+				Assert.InRange(g.Player.transform.position.x, -0.6f, 0.6f);
+				g.Do("touch 180 210", "wait 1");
+				Assert.InRange(g.Player.transform.position.x, -0.6f, 0.6f);
+			}
 		}
+		finally { Screen.width = 1280; }
 	}
 
 	[Fact]
 	public void LeftControllerAndTallScreenMirrorAndWidenTheJoystick()
 	{
-		float dpi = Screen.dpi;
-		Screen.dpi = 100;
-		try
+		// The start's 1280x720 screen is 16:9, the taller class.
+		using (Launch g = new Launch())
 		{
-			using (Launch g = new Launch())
-			{
-				g.Do("GamePlay LeftRightPressed");
-				g.Relaunch();
-				g.Fly();
-				Assert.Equal(-95, g.Player.joyStickTransform.position.x);
-				Assert.Equal(-95, g.Get<TutorialAnm>("TutorialHint").initialPosX);
-				g.Do("touch 200 210", "wait 1");
-				Assert.Equal(-6, g.Player.transform.position.x);
-			}
+			g.Do("GamePlay LeftRightPressed");
+			g.Relaunch();
+			g.Fly();
+			Assert.Equal(-95, g.Player.joyStickTransform.position.x);
+			Assert.Equal(-95, g.Get<TutorialAnm>("TutorialHint").initialPosX);
+			g.Do("touch 200 210", "wait 1");
+			Assert.Equal(-6, g.Player.transform.position.x);
 		}
-		finally { Screen.dpi = dpi; }
 	}
 
 	[Fact]

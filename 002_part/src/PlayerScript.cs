@@ -358,7 +358,7 @@ public class PlayerScript : MonoBehaviour {
 								if (hit.point.x < 0)
 									return;
 							} else {
-								if (hit.point.x > 50)
+								if (hit.point.x > 0)
 									return;
 							}
 							if (hit.point.y > 30)

@@ -12,11 +12,11 @@ public class ScreenHeightAdjustment : MonoBehaviour
 	public virtual void  Start ()
 	{
 		deviceSize = 1;
-		// Height over dpi is the screen height in inches; 5 inches or more counts as the taller
-		// class, and an iPad model name overrides both.
-		float screenRatio = ((float) UnityEngine.Screen.height) / ((float) UnityEngine.Screen.dpi);
+		// Width over height is the screen's shape; 16:9 or longer counts as the taller class, and
+		// an iPad model name overrides both.
+		float screenRatio = ((float) UnityEngine.Screen.width) / ((float) UnityEngine.Screen.height);
 		
-		if (screenRatio >= 5f)
+		if (screenRatio >= 1.7f)
 		{
 			deviceSize = 2;
 		}
