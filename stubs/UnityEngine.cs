@@ -703,7 +703,7 @@ namespace UnityEngine
 				objects.Remove(g);
 				foreach (Component c in g.components) c.destroyed = true;
 			}
-			else ((Component)o).gameObject.components.Remove((Component)o);
+			else if (o is Component) ((Component)o).gameObject.components.Remove((Component)o);
 		}
 
 		// Clones the object with its components and children, named "X(Clone)"; references

@@ -155,20 +155,23 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void TheThirdRowsAdCyclesItsFramesAndOpensItsGameLink()
+	public void TheChosenRowsAdCyclesItsFramesAndOpensItsGameLink()
 	{
 		using (Launch g = new Launch())
 		{
 			Material frame = g.Get<Renderer>("MovieTexture").material;
 			g.Do("wait 0.1", "AddsManger PlayVideoAddGlowNight", "wait 0.02");
+			// Rows: name*frames base*frame count*seconds per frame*game link.
+			string[] row = File.ReadLines(Path.Combine(WWW.serverFolder, "ads.example", "glownight", "GlowNightAdds.txt")).Select(l => l.Split('*')).First(r => g.Output.Contains(r[4]));
+			float seconds = float.Parse(row[3], System.Globalization.CultureInfo.InvariantCulture);
 			Assert.True(g.Obj("AddMenu").activeSelf);
-			Assert.Equal("SkyHopper_0.png", frame.mainTexture.name);
-			g.Do("wait 0.6");
-			Assert.Equal("SkyHopper_1.png", frame.mainTexture.name);
-			g.Do("wait 1");
-			Assert.Equal("SkyHopper_0.png", frame.mainTexture.name);
+			Assert.Equal(row[0] + "_0.png", frame.mainTexture.name);
+			g.Do("wait " + seconds * 1.5f);
+			Assert.Equal(row[0] + "_1.png", frame.mainTexture.name);
+			g.Do("wait " + seconds * (int.Parse(row[2]) - 1));
+			Assert.Equal(row[0] + "_0.png", frame.mainTexture.name);
 			g.Do("AddsManger YesPressed");
-			Assert.Contains("OpenURL https://play.example/store/apps/details?id=com.example.skyhopper", g.Output);
+			Assert.Contains("OpenURL " + row[4], g.Output);
 			Assert.False(g.Obj("AddMenu").activeSelf);
 			g.Do("AddsManger PlayVideoAddGlowNight", "AddsManger NoPressed");
 			Assert.False(g.Obj("AddMenu").activeSelf);
@@ -191,7 +194,7 @@ public class ServiceTests
 				Assert.True(g.Player.transform.position.z > 1);
 				string list = Path.Combine(WWW.serverFolder, "ads.example", "glownight");
 				Directory.CreateDirectory(list);
-				File.WriteAllText(Path.Combine(list, "GlowNightAdds.txt"), "A*x*1*0.5*y\nB*x*1*0.5*y\nC*http://ads.example/glownight/frames/C_*1*0.5\n");
+				File.WriteAllText(Path.Combine(list, "GlowNightAdds.txt"), "C*http://ads.example/glownight/frames/C_*1*0.5\n");
 				g.Relaunch();
 				g.Do("wait 0.1", "AddsManger PlayVideoAddGlowNight");
 				Assert.False(g.Obj("AddMenu").activeSelf);

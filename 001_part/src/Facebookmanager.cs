@@ -85,6 +85,7 @@ public class Facebookmanager : MonoBehaviour {
 		screenTexture.Apply();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 
 		string destination = System.IO.Path.Combine(Application.persistentDataPath, "image");
 		// Each capture overwrites the same file.

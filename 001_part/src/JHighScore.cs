@@ -27,7 +27,6 @@ public class JHighScore : MonoBehaviour {
 	}
 
 	public void ShowScores() {
-		SA.Common.Pattern.Singleton<GooglePlayManager>.Instance.ShowLeaderBoardsUI();
 		showLeaderBoard ();
 	}
 	

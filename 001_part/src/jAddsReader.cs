@@ -136,7 +136,6 @@ public class jAddsReader : MonoBehaviour {
 			gotText = true;
 			string[] rows = wwtext.text.Split ('\n');
 			int whichRow = UnityEngine.Random.Range (0, rows.Length - 1);
-            whichRow = 2;
             if (whichRow >= rows.Length)
             {
                 return;
