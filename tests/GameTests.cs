@@ -98,6 +98,7 @@ public class GameTests
 	[Fact]
 	public void TouchSteersTowardTheTouchAndReleaseDriftsBack()
 	{
+		int width = Screen.width;
 		Screen.width = 1080;
 		try
 		{
@@ -116,7 +117,7 @@ public class GameTests
 				Assert.InRange(g.Player.transform.position.x, -0.6f, 0.6f);
 			}
 		}
-		finally { Screen.width = 1280; }
+		finally { Screen.width = width; }
 	}
 
 	[Fact]

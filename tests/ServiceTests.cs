@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Facebook.Unity;
@@ -163,12 +164,12 @@ public class ServiceTests
 			g.Do("wait 0.1", "AddsManger PlayVideoAddGlowNight", "wait 0.02");
 			// Rows: name*frames base*frame count*seconds per frame*game link.
 			string[] row = File.ReadLines(Path.Combine(WWW.serverFolder, "ads.example", "glownight", "GlowNightAdds.txt")).Select(l => l.Split('*')).First(r => g.Output.Contains(r[4]));
-			float seconds = float.Parse(row[3], System.Globalization.CultureInfo.InvariantCulture);
+			float seconds = float.Parse(row[3], CultureInfo.InvariantCulture);
 			Assert.True(g.Obj("AddMenu").activeSelf);
 			Assert.Equal(row[0] + "_0.png", frame.mainTexture.name);
-			g.Do("wait " + seconds * 1.5f);
+			g.Do("wait " + (seconds * 1.5f).ToString(CultureInfo.InvariantCulture));
 			Assert.Equal(row[0] + "_1.png", frame.mainTexture.name);
-			g.Do("wait " + seconds * (int.Parse(row[2]) - 1));
+			g.Do("wait " + (seconds * (int.Parse(row[2]) - 1)).ToString(CultureInfo.InvariantCulture));
 			Assert.Equal(row[0] + "_0.png", frame.mainTexture.name);
 			g.Do("AddsManger YesPressed");
 			Assert.Contains("OpenURL " + row[4], g.Output);
