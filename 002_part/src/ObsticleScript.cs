@@ -82,7 +82,7 @@ public class ObsticleScript : MonoBehaviour {
 						// Random.Range with ints excludes the upper bound, so this picks only
 						// values 1 or 2. The choice is stored, so it is made once and kept on
 						// later frames.
-						curRotation = (PartRotation) UnityEngine.Random.Range((int)1, (int)3);
+						curRotation = (PartRotation) UnityEngine.Random.Range(1, 3);
 					}
 
 					if (curRotation == PartRotation.LEFT) {
@@ -102,11 +102,11 @@ public class ObsticleScript : MonoBehaviour {
 					if (curDirection == PartDirection.RANDOM) {
 						// Upper bound is exclusive: RANDOM draws 1 to 4, the horizontal form 1 to
 						// 2, the vertical form 3 to 4.
-						curDirection = (PartDirection) UnityEngine.Random.Range((int)1, (int)5);
+						curDirection = (PartDirection) UnityEngine.Random.Range(1, 5);
 					} else if (curDirection == PartDirection.RANDOM_HORIZONTAL) {
-						curDirection = (PartDirection) UnityEngine.Random.Range((int)1, (int)3);
+						curDirection = (PartDirection) UnityEngine.Random.Range(1, 3);
 					} else if (curDirection == PartDirection.RANDOM_VERTICAL) {
-						curDirection = (PartDirection) UnityEngine.Random.Range((int)3, (int)5);
+						curDirection = (PartDirection) UnityEngine.Random.Range(3, 5);
 					}
 
 					// Turns the direction a quarter step once, then clears the flag so it is not

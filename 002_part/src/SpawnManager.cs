@@ -427,11 +427,8 @@ public class SpawnManager : MonoBehaviour
 			if (((PlayerScript) player.GetComponent("PlayerScript")).spawn)
 			{
 				passedTen += 1;
-				GameObject t;
-				t = GetTunnel();
-				GameObject tunnelSpawnedObject;
-				tunnelSpawnedObject = null;
-				tunnelSpawnedObject = ((GameObject) UnityEngine.Object.Instantiate(t, t.transform.position, t.transform.rotation));
+				GameObject t = GetTunnel();
+				GameObject tunnelSpawnedObject = (GameObject) UnityEngine.Object.Instantiate(t, t.transform.position, t.transform.rotation);
 				Vector3 tunnelPosition = tunnelSpawnedObject.transform.position;
 				tunnelPosition.z = lastTunnelPosition;
 				tunnelSpawnedObject.transform.position = tunnelPosition;
@@ -455,10 +452,8 @@ public class SpawnManager : MonoBehaviour
 						// offset of 3, and 4 to 6 leave it at the centre.
 						int slowrandom = UnityEngine.Random.Range(0, 7);
 						int powerposition = 3;
-						int powerposx;
-						int powerposy;
-						powerposx = default(System.Int32);
-						powerposy = default(System.Int32);
+						int powerposx = 0;
+						int powerposy = 0;
 						if (slowrandom == 0)
 						{
 							powerposx += powerposition;
@@ -495,11 +490,9 @@ public class SpawnManager : MonoBehaviour
 		
 		ButtonClickSFX();
 
-		int sharedb;
-		sharedb = default(System.Int32);
 		// The mine mode only starts when this saved value is exactly 2; anything else, including
 		// an unset key, shows the share canvas instead.
-		sharedb = PlayerPrefs.GetInt("unlockmine");
+		int sharedb = PlayerPrefs.GetInt("unlockmine");
 		
 		if (sharedb == 2)
 		{
@@ -608,11 +601,8 @@ public class SpawnManager : MonoBehaviour
 		//spawn three new Tunnels
 		for(i = 0; i < 3; i++)
 		{
-			GameObject t;
-			t = GetTunnel();
-			GameObject tunnelSpawnedObject;
-			tunnelSpawnedObject = null;
-			tunnelSpawnedObject = ((GameObject) UnityEngine.Object.Instantiate(t, t.transform.position, t.transform.rotation));
+			GameObject t = GetTunnel();
+			GameObject tunnelSpawnedObject = (GameObject) UnityEngine.Object.Instantiate(t, t.transform.position, t.transform.rotation);
 			Vector3 tunnelPosition = tunnelSpawnedObject.transform.position;
 			tunnelPosition.z = lastTunnelPosition;
 			tunnelSpawnedObject.transform.position = tunnelPosition;

@@ -74,14 +74,11 @@ public class Tunnel : MonoBehaviour
 				// Seven mines are spaced 10 units apart, from 30 before this tunnel's z to 30
 				// after it.
 				float startPos = transform.position.z - 30;
-				int i = 0;
-				for(i = 0; i < 7; i++)
+				for(int i = 0; i < 7; i++)
 				{
 					
-					GameObject mineToSpawn;
-					mineToSpawn = null;
 					GameObject spawnObj = GetMine();
-					mineToSpawn = ((GameObject) UnityEngine.Object.Instantiate(spawnObj, spawnObj.transform.position, spawnObj.transform.rotation));
+					GameObject mineToSpawn = (GameObject) UnityEngine.Object.Instantiate(spawnObj, spawnObj.transform.position, spawnObj.transform.rotation);
 					Vector3 minePosition = mineToSpawn.transform.position;
 					minePosition.z = startPos;
 					mineToSpawn.transform.position = minePosition;
@@ -143,10 +140,8 @@ public class Tunnel : MonoBehaviour
 		blackShadeObject = ((GameObject) UnityEngine.Object.Instantiate(((SpawnManager) gamePlay.GetComponent("SpawnManager")).blackShadePrefabRef, new Vector3(transform.position.x, transform.position.y, transform.position.z + 32), transform.rotation));
 		blackShadeObject.transform.parent = transform;
 		
-		GameObject objectToSpawn;
 		GameObject tempObsticle = GetObsticle();
-		objectToSpawn = null;
-		objectToSpawn = ((GameObject) UnityEngine.Object.Instantiate(tempObsticle, tempObsticle.transform.position, tempObsticle.transform.rotation));
+		GameObject objectToSpawn = (GameObject) UnityEngine.Object.Instantiate(tempObsticle, tempObsticle.transform.position, tempObsticle.transform.rotation);
 		Vector3 obsticlePosition = objectToSpawn.transform.position;
 		obsticlePosition.z = transform.position.z + 32.3f;
 		objectToSpawn.transform.position = obsticlePosition;
@@ -211,7 +206,7 @@ public class Tunnel : MonoBehaviour
 			// second.
 			var newColor = blackShadeObject.GetComponent<Renderer>().material.color.a - ((((PlayerScript) player.GetComponent("PlayerScript")).speed / 1000) * Time.deltaTime);
 			Color desiredColor = blackShadeObject.GetComponent<Renderer>().material.color;
-			desiredColor.a =(float) newColor;
+			desiredColor.a = newColor;
 			blackShadeObject.GetComponent<Renderer>().material.color = desiredColor;
 		}
 		}
