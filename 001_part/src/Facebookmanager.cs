@@ -32,8 +32,8 @@ public class Facebookmanager : MonoBehaviour {
 			var aToken = Facebook.Unity.AccessToken.CurrentAccessToken;
 
 			// Posting waits one second after sign-in; Invoke finds the method by name, so renaming
-			// pop stops the post without a compile error.
-			Invoke ("pop",1);
+			// PostImageShot stops the post without a compile error.
+			Invoke ("PostImageShot",1);
 
 		} else {
 			Debug.Log("Canceled Login");
@@ -70,7 +70,7 @@ public class Facebookmanager : MonoBehaviour {
 			PlayerPrefs.SetInt ("minelevel", 2);
 		}
 	}
-	void pop(){
+	void PostImageShot(){
 		// Also started by name, so this string must keep matching ShareImageShot.
 		StartCoroutine ("ShareImageShot");
 	}

@@ -13,9 +13,9 @@ public class JHighScore : MonoBehaviour {
 	static bool IsInitialized = false;
 	void Awake(){
 		SA.Common.Pattern.Singleton<GooglePlayConnection>.Instance.ActionPlayerConnected += OnPlayerConnected;
-		Invoke("MY",1.2F);
+		Invoke("SignIn",1.2F);
 	}
-	void MY(){
+	void SignIn(){
 		SA.Common.Pattern.Singleton<GooglePlayConnection>.Instance.Connect();
 	}
 	void OnPlayerConnected(){
