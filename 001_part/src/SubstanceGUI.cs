@@ -226,14 +226,14 @@ public class SubstanceGUI : MonoBehaviour
 }
 
     void RotateObjects () {
-                   float rotationsPerMinute = 15f;
+                   float degreesPerSecond = 15f;
                    //######roation all objects######//
                    
                            for (int i = 0; i < 6; i++)
                            { 
-                               spacecrafts[i].transform.Rotate (0, rotationsPerMinute * Time.deltaTime, 0);
+                               spacecrafts[i].transform.Rotate (0, degreesPerSecond * Time.deltaTime, 0);
                            }                
-                   previewMaterial.transform.Rotate (0, rotationsPerMinute * Time.deltaTime, 0);
+                   previewMaterial.transform.Rotate (0, degreesPerSecond * Time.deltaTime, 0);
             }
 
 }

@@ -15,7 +15,7 @@ public class jAddsReader : MonoBehaviour {
 	public string[] urls;
 	public WWW[] wwwList;
     int currentFrame;
-    float frames = 0;
+    float frameTimer = 0;
     float totalTimeFrame;
 
     public bool showAdds = true;
@@ -119,14 +119,14 @@ public class jAddsReader : MonoBehaviour {
 			}
 
             if (PlayingVideo && jAddsMenu.activeSelf) {
-                frames += Time.deltaTime;
-                if (frames >= totalTimeFrame) {
+                frameTimer += Time.deltaTime;
+                if (frameTimer >= totalTimeFrame) {
                     currentFrame++;
                     if (currentFrame >= numberOfFrames)
                     {
                         currentFrame = 0;
                     }
-                    frames = 0;
+                    frameTimer = 0;
                 }
                 MovieTextureObject.GetComponent<Renderer>().material.mainTexture = images[currentFrame];
             }

@@ -197,36 +197,35 @@ public class PlayerScript : MonoBehaviour {
 		
 		// Each id has its own pitch and scale so the models line up. Unlisted ids keep 270 degrees
 		// and scale 5. Every model spawns at Ship0's pose.
-		int val = 270;
-		int v = 0;
-		int z = 5;
+		int pitch = 270;
+		int scale = 5;
 		
 		if (id == 0) {
-			val = 0;
-			z = 1;
+			pitch = 0;
+			scale = 1;
 		}
 		
 		if (id == 3) {
-			z = 7;
-			val = 280;
+			scale = 7;
+			pitch = 280;
 		}
 		
 		if (id == 5) {
-			z = 6;
-			val = 275;
+			scale = 6;
+			pitch = 275;
 		}
 		
 		if (id == 6) {
-			z = 7;
-			val = 275;
+			scale = 7;
+			pitch = 275;
 		}
 		if (id == 7)
-			val = 280;
+			pitch = 280;
 		
 		currentShipModel.transform.parent = transform;
 		
-		currentShipModel.transform.localEulerAngles = new Vector3 (val, v, v);
-		currentShipModel.transform.localScale = new Vector3 (z, z, z);
+		currentShipModel.transform.localEulerAngles = new Vector3 (pitch, 0, 0);
+		currentShipModel.transform.localScale = new Vector3 (scale, scale, scale);
 	}
 
 	/// <summary>

@@ -58,7 +58,7 @@ public class SpawnManager : MonoBehaviour
 	
 	public UnityScript.Lang.Array tunnelList = new UnityScript.Lang.Array();
 	
-	private int passedTen;
+	private int passedTunnels;
 	
 	public UIPanelManager gamePlayMenu;
 	
@@ -412,9 +412,9 @@ public class SpawnManager : MonoBehaviour
 			
 			// Every 21 spawned tunnels the theme advances, wrapping from 2 back to 0, so each
 			// theme lasts 21 tunnels.
-			if (passedTen == 21)
+			if (passedTunnels == 21)
 			{
-				passedTen = 0;
+				passedTunnels = 0;
 				currTheme += 1;
 			}
 
@@ -426,7 +426,7 @@ public class SpawnManager : MonoBehaviour
 			// placed here and the flag cleared, so the count of live tunnels stays constant.
 			if (((PlayerScript) player.GetComponent("PlayerScript")).spawn)
 			{
-				passedTen += 1;
+				passedTunnels += 1;
 				GameObject t = GetTunnel();
 				GameObject tunnelSpawnedObject = (GameObject) UnityEngine.Object.Instantiate(t, t.transform.position, t.transform.rotation);
 				Vector3 tunnelPosition = tunnelSpawnedObject.transform.position;
