@@ -101,16 +101,12 @@ public class Tunnel : MonoBehaviour
 					//towards
 					if (Mathf.Round(UnityEngine.Random.Range(0, 5)) == 1)
 					{
-						var midX = player.transform.position.x;
-						
 						minePosition = mineToSpawn.transform.position;
-						minePosition.x = midX;
+						minePosition.x = player.transform.position.x;
 						mineToSpawn.transform.position = minePosition;
 						
-						var midY = player.transform.position.y;
-						
 						minePosition = mineToSpawn.transform.position;
-						minePosition.y = midY;
+						minePosition.y = player.transform.position.y;
 						mineToSpawn.transform.position = minePosition;
 					}
 					
@@ -124,10 +120,8 @@ public class Tunnel : MonoBehaviour
 			//this is for making theme 2 tunnel a little higher
 			if (tag == "T2TH2")
 			{
-				var newpositonY = transform.position.y + 5;
-				
 				Vector3 raisedPosition = transform.position;
-				raisedPosition.y = newpositonY;
+				raisedPosition.y += 5;
 				transform.position = raisedPosition;
 			}
 			
@@ -150,10 +144,8 @@ public class Tunnel : MonoBehaviour
 		// only its z is taken from the tunnel before this.
 		if (tag == "T2TH2")
 		{
-			var newpositonY = transform.position.y + 5;
-			
 			Vector3 raisedPosition = transform.position;
-			raisedPosition.y = newpositonY;
+			raisedPosition.y += 5;
 			transform.position = raisedPosition;
 		}
 		

@@ -13,11 +13,8 @@ public class TunnelCollider : MonoBehaviour
 	{
 		if (target)
 		{
-		
-			var pos = target.position.z;
-			
 			Vector3 followPosition = transform.position;
-			followPosition.z = pos;
+			followPosition.z = target.position.z;
 			transform.position = followPosition;
 		}
 		
