@@ -141,13 +141,13 @@ public class SubstanceGUI : MonoBehaviour
                       Color color = originalColor;
 
 					  //######Color blend##################//
-                      Rect togLastRect = GUILayoutUtility.GetLastRect();
+                      Rect labelRect = GUILayoutUtility.GetLastRect();
 
                       //make button beside slider bar
                       if(GUILayout.RepeatButton(colorPicker)){
                            Vector2 mousePos = Event.current.mousePosition;
-                           float _x = mousePos.x - togLastRect.x -10;
-                           float _y = mousePos.y - togLastRect.y +5;
+                           float _x = mousePos.x - labelRect.x -10;
+                           float _y = mousePos.y - labelRect.y +5;
 
 							//get pixel with offset 
 						   int localColorX = System.Convert.ToInt32(_x);

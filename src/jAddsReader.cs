@@ -16,7 +16,7 @@ public class jAddsReader : MonoBehaviour {
 	public WWW[] wwwList;
     int currentFrame;
     float frameTimer = 0;
-    float totalTimeFrame;
+    float secondsPerFrame;
 
     public bool showAdds = true;
     float lastSeenAddTimer;
@@ -120,7 +120,7 @@ public class jAddsReader : MonoBehaviour {
 
             if (PlayingVideo && jAddsMenu.activeSelf) {
                 frameTimer += Time.deltaTime;
-                if (frameTimer >= totalTimeFrame) {
+                if (frameTimer >= secondsPerFrame) {
                     currentFrame++;
                     if (currentFrame >= numberOfFrames)
                     {
@@ -154,7 +154,7 @@ public class jAddsReader : MonoBehaviour {
             {
                 return;
             }
-				float.TryParse (stringSplit [3], out totalTimeFrame);
+				float.TryParse (stringSplit [3], out secondsPerFrame);
 				GAMELINKURL = stringSplit [4];
             Debug.Log(GAMELINKURL);
 			int.TryParse (stringSplit [2], out numberOfFrames);
